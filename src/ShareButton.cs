@@ -1,0 +1,39 @@
+using UnityEngine;
+
+public class ShareButton : Button {
+	
+	public string ios_share_url;
+	public string android_share_url;
+	public string subject=string.Empty;
+	public string hashtag=string.Empty;
+
+	private string share_url=string.Empty;
+
+	public static Texture2D image=null;
+
+	public override void ClickButton ()
+	{
+		string shareText = LocalizationManager.GetInstance().GetText("ShareText");
+		share_url = android_share_url;
+
+		// With no subject the hashtag is used, and it stays once set.
+		if(string.IsNullOrEmpty(subject)){
+			subject = hashtag;
+		}
+
+		
+		string text = string.Empty;
+		
+		// The three-argument form is used only when the text has a slot for the hashtag; then the
+		// link is {2}, otherwise {1}.
+		if(!string.IsNullOrEmpty(hashtag) && shareText.Contains("{2}")){
+			text =  string.Format(shareText, DataManager.m_score, hashtag, share_url);
+		}else{
+			text =  string.Format(shareText, DataManager.m_score, share_url);
+		}
+		
+		// A preset image wins; otherwise the last instant capture is shared.
+		Sharing.ShareTextWithImage(text, subject, image != null ? image : ScreenshotMaker.GetImage(), string.Empty);   
+	}
+	
+}
