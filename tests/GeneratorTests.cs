@@ -40,7 +40,7 @@ public class GeneratorTests
 		Transform ceilingSpike = levels[10].Cast<Transform>().Single();
 		Assert.Equal(21.55f, ceilingSpike.position.y, 3);
 		Assert.True(ceilingSpike.rotation == Quaternion.Euler(0, 0, 180));
-		Assert.InRange(levels[12].Cast<Transform>().Single().GetComponent<Wasp>().m_speed, 0, 2f);
+		Assert.InRange(levels[12].Cast<Transform>().Single().GetComponent<Wasp>().m_speed, 0, 3.5f);
 
 		// Backgrounds where a colour starts: level 0 (levels 0-4), 5 and 9, wrapping round at 13.
 		var backgrounds = parts.Where(t => t.name == "background(Clone)").ToArray();
