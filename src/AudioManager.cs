@@ -112,8 +112,8 @@ public class AudioManager : MonoBehaviour
 	}
 	
 	public AudioManager.UI_Sounds GetMainTheme(){
-		// The flag set to true picks MusicBG; false, the default, picks MusicBGExtra.
-		return alternateMainTheme ? AudioManager.UI_Sounds.MusicBG : AudioManager.UI_Sounds.MusicBGExtra;
+		// False, the default, picks MusicBG; the flag set to true picks the alternate MusicBGExtra.
+		return alternateMainTheme ? AudioManager.UI_Sounds.MusicBGExtra : AudioManager.UI_Sounds.MusicBG;
 	}
 	
 	public void StartBGMusic()

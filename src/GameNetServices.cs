@@ -72,12 +72,10 @@ public class GameNetServices : MonoBehaviour
         if (!Achievement.Instance.GetAchievementUnlocked(
                 GameNetworkingBehaviour.Instance.GetAchievementId(1)))
         {
-            // Only touches more than 0.1 s apart count; a quicker one resets the streak. Walking
-            // also resets it.
+            // Raised on every ceiling frame: only one more than 0.1 s after the last counts, as a
+            // new touch. Staying on the ceiling keeps the streak; walking on a floor resets it.
             if (Time.time - m_hangTime > 0.1f)
                 m_hangs++;
-            else
-                ResetHang();
             m_hangTime = Time.time;
 
             if (m_hangs == 25)
