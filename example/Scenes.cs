@@ -51,7 +51,9 @@ public static class Scenes
 		Add<PersistentData>(managers);
 		Add<GameNetServices>(managers);
 		Add<AudioManager>(Make("AudioManager"), ("clips", Clips(typeof(AudioClips.Clip))),
-			("clipsUI", Clips(typeof(AudioManager.UI_Sounds))), ("volumesGame", new float[0]), ("pitchesGame", new float[0]));
+			("clipsUI", Clips(typeof(AudioManager.UI_Sounds))),
+			// The ambient loop at half volume; 0 leaves a clip at 1, and no pitches leave all at 1.
+			("volumesGame", new float[] { 0.5f, 0, 0, 0, 0, 0, 0, 0, 0, 0 }), ("pitchesGame", new float[0]));
 		Add<LoadScene>(Make("LoadScene"), ("sceneToLoad", CommonApp.Scenes.MainMenu));
 	}
 

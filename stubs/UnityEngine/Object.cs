@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -31,6 +32,14 @@ namespace UnityEngine
 
 		/// <summary>Destroys at the end of the frame.</summary>
 		public static void Destroy(Object obj) { Player.destroyQueue.Add(obj); }
+
+		/// <summary>The first component of the type on an active object, in creation order.</summary>
+		public static T FindObjectOfType<T>() where T : Object
+		{
+			foreach (GameObject g in Player.Live())
+				if (g.activeInHierarchy && g.GetComponent<T>() is T found) return found;
+			return null;
+		}
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -90,6 +99,8 @@ namespace UnityEngine
 			return default(T);
 		}
 
+		public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
+
 		public Camera camera { get { return GetComponent<Camera>(); } }
 
 		public void SendMessage(string methodName)
@@ -115,6 +126,7 @@ namespace UnityEngine
 		public override string name { get { return owner.name; } set { owner.name = value; } }
 		public bool CompareTag(string tag) { return owner.tag == tag; }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
+		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
 		public void SendMessage(string methodName) { owner.SendMessage(methodName); }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D>(); } }

@@ -64,6 +64,8 @@ namespace UnityEngine
 				}
 		}
 
+		public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
+
 		public void Apply() { }
 
 		public byte[] EncodeToPNG()
