@@ -32,7 +32,8 @@ public class JobTests
 	{
 		Play.Open("MainMenu");
 		Assert.True(Scenes.mainMenu.activeSelf);
-		Assert.True(Leaderboard.Instance.GetBestScore("leaderboard_main") >= 0);
+		Assert.Contains("[leaderboard] leaderboard_main: 0", Play.startOutput);
+		Assert.Contains(AudioManager.Instance.GetComponents<AudioSource>(), s => s.isPlaying && s.loop && s.clip.name == "MusicBG");
 		GameManager.Instance.Play();
 		Play.Frames(1.5f);
 		Assert.Equal(3.79f, Camera().orthographicSize);
@@ -59,6 +60,7 @@ public class JobTests
 		Transform[] levels = GameObject.FindGameObjectWithTag("Level").transform.Cast<Transform>().Where(t => t.CompareTag("Floor")).ToArray();
 		Assert.Equal("1", levels.First().name);
 		Assert.Equal("13", levels.Last().name);
+		Assert.Equal("13", levels.Last().GetComponent<Level>().level.text);
 
 		Play.Open("MainMenu");
 		Transform two = GameObject.FindGameObjectWithTag("Level").transform.Cast<Transform>().Single(t => t.name == "2");
@@ -107,6 +109,7 @@ public class JobTests
 		Assert.True(Scenes.spider.GetComponent<PlayerControl>().enabled);
 
 		Play.Die();
+		GameManager.showMenu = false; // as a replay leaves it
 		Scenes.home.OnClickButton();
 		Play.Frames(0.5f);
 		Assert.True(Scenes.mainMenu.activeSelf);
@@ -146,6 +149,14 @@ public class JobTests
 		Host.PressKey(KeyCode.Escape);
 		Play.Frames(0.1f);
 		Assert.Equal("MainMenu", Application.loadedLevelName);
+
+		Play.Open("EndGameMenu");
+		var back = new GameObject("Back").AddComponent<BackKeyAndroid>();
+		back.scriptToCallOnBackKey = back.gameObject.AddComponent<Disable>();
+		back.methodToCallOnBackKey = "DisableObject";
+		Host.PressKey(KeyCode.Escape);
+		Play.Frames(Play.FRAME);
+		Assert.False(back.gameObject.activeSelf);
 
 		Assert.Contains("[dialog] : Saved [OK]", Play.Output(() => CommonUI.Instance.ShowAlert("Saved")));
 	}
@@ -198,9 +209,9 @@ public class JobTests
 		Play.Frames(1);
 		Play.Hold(Play.FRAME);
 		AudioSource[] sources = AudioManager.Instance.GetComponents<AudioSource>();
-		Assert.Contains(sources, s => s.isPlaying && s.loop && s.clip.name == "MusicBG");
 		Assert.Contains(sources, s => s.isPlaying && !s.loop && s.clip.name == "Jump");
 		Play.Frames(1);
+		Assert.Contains(sources, s => s.isPlaying && s.loop && s.clip.name == "Move");
 		Assert.DoesNotContain(sources, s => s.isPlaying && s.clip.name == "Jump");
 		Rock rock = Object.FindObjectOfType<Rock>();
 		Assert.Equal("Rock", rock.GetComponent<AudioSource>().clip.name);

@@ -8,8 +8,8 @@ static class Play
 {
 	public const float FRAME = 1 / 60f;
 	static bool started;
-	/// <summary>The scene StartUp opened.</summary>
-	public static string firstScene;
+	/// <summary>The scene StartUp opened, and what the game printed till its first frame there.</summary>
+	public static string firstScene, startOutput;
 
 	/// <summary>StartUp once a run, in a data folder of its own; then the scene, seeded so a run repeats.</summary>
 	public static void Open(string scene, bool menu = true)
@@ -19,9 +19,12 @@ static class Play
 			started = true;
 			Host.dataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid());
 			Scenes.Register();
-			Application.LoadLevel("StartUp");
-			Frames(FRAME);
-			firstScene = Application.loadedLevelName;
+			startOutput = Output(() => {
+				Application.LoadLevel("StartUp");
+				Frames(FRAME);
+				firstScene = Application.loadedLevelName;
+				Frames(FRAME);
+			});
 		}
 		Host.touch = false;
 		Host.quit = false;

@@ -30,8 +30,6 @@ namespace GameNetworking
 			Debug.Log("[leaderboard] " + leaderboardId + ": " + score);
 			if (!best.ContainsKey(leaderboardId) || score > best[leaderboardId]) best[leaderboardId] = score;
 		}
-
-		public int GetBestScore(string leaderboardId) { return best.TryGetValue(leaderboardId, out int score) ? score : -1; }
 	}
 
 	public class Achievement
