@@ -113,7 +113,7 @@ public static class Scenes
 		player.enabled = false;
 
 		GameObject cameraObject = Make("Main Camera", null, 0.4f);
-		Camera camera = Add<Camera>(cameraObject, ("orthographicSize", 2.5f), ("backgroundColor", new Color(0.9f, 0.9f, 0.8f)));
+		Add<Camera>(cameraObject, ("orthographicSize", 2.5f), ("backgroundColor", new Color(0.9f, 0.9f, 0.8f)));
 		CameraControl cameraControl = Add<CameraControl>(cameraObject, ("player", spider));
 		Add<ScreenshotMaker>(cameraObject);
 		// The cleaner's box covers the view and moves with the camera.
