@@ -252,6 +252,7 @@ public class JobTests
 	[Fact]
 	public void TheEndGameSceneShowsTheScoresAndBackGoesToTheMenu()
 	{
+		Play.Open("EndGameMenu");
 		DataManager.m_score = 7;
 		Play.Open("EndGameMenu");
 		Assert.Equal("7", Scenes.scoreText.text);
