@@ -170,7 +170,7 @@ public class JobTests
 	[Fact]
 	public void TheFiftiethDeathUnlocksItsAchievement()
 	{
-		RuleTests.ClearAchievements();
+		Play.ClearAchievements();
 		Play.Open("MainMenu");
 		PlayerPrefs.SetInt("spyderKills", 49);
 		Play.Die();

@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using GameNetworking;
 using UnityEngine;
 
 /// <summary>Drives the example's scenes as a player would.</summary>
@@ -78,6 +80,13 @@ static class Play
 		try { action(); }
 		finally { Console.SetOut(console); }
 		return output.ToString();
+	}
+
+	/// <summary>Takes the game services' unlocked achievements back, so a test can unlock them anew.</summary>
+	public static void ClearAchievements()
+	{
+		var unlocked = (HashSet<string>)typeof(Achievement).GetField("unlocked", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Achievement.Instance);
+		unlocked.Clear();
 	}
 
 	/// <summary>Raises a game event as the spider or a wasp does.</summary>

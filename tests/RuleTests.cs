@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using GameNetworking;
 using UnityEngine;
@@ -13,16 +12,12 @@ using Object = UnityEngine.Object;
 /// <summary>The rules, branches and error paths that the jobs rest on.</summary>
 public class RuleTests
 {
-	public static void ClearAchievements()
+	/// <summary>A language file of the test's own, beside the game's; returns its path.</summary>
+	static string Language(string name, string entries)
 	{
-		var unlocked = (HashSet<string>)typeof(Achievement).GetField("unlocked", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Achievement.Instance);
-		unlocked.Clear();
-	}
-
-	/// <summary>A language file of the test's own, beside the game's.</summary>
-	static void Language(string name, string entries)
-	{
-		File.WriteAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Localization", name + ".xml"), "<Localization>" + entries + "</Localization>");
+		string file = Path.Combine(AppContext.BaseDirectory, "Resources", "Localization", name + ".xml");
+		File.WriteAllText(file, "<Localization>" + entries + "</Localization>");
+		return file;
 	}
 
 	static bool Unlocked(int achievement) { return Achievement.Instance.GetAchievementUnlocked("achievement_" + achievement); }
@@ -57,7 +52,7 @@ public class RuleTests
 	public void SixAchievementRulesUnlockAtTheirCountsAndNotOneShort()
 	{
 		Play.Open("EndGameMenu");
-		ClearAchievements();
+		Play.ClearAchievements();
 		PlayerPrefs.SetInt("spyderKills", 0);
 		Died(11);
 		for (int i = 0; i < 9; i++) Died(0);
@@ -129,9 +124,9 @@ public class RuleTests
 		Assert.Equal("Yes", localization.GetText("Yes"));
 		Assert.Equal("english font", localization.GetFont().name);
 
-		Language("english_ui", "<Yes>Sure</Yes><Play>Go</Play>");
+		string addition = Language("english_ui", "<Yes>Sure</Yes><Play>Go</Play>");
 		try { localization.ChangeLanguage("english"); }
-		finally { File.Delete(Path.Combine(AppContext.BaseDirectory, "Resources", "Localization", "english_ui.xml")); }
+		finally { File.Delete(addition); }
 		Assert.Equal("Yes", localization.GetText("Yes"));
 		Assert.Equal("Go", localization.GetText("Play"));
 
@@ -193,10 +188,14 @@ public class RuleTests
 		share.android_share_url = "url";
 		share.hashtag = "#tag";
 		Assert.Contains("text: I climbed 5 floors! #tag url | subject: #tag", Play.Output(share.ClickButton));
-		Language("plain", "<ShareText>Score {0}: {1}</ShareText>");
+		string plain = Language("plain", "<ShareText>Score {0}: {1}</ShareText>");
 		LocalizationManager.GetInstance().ChangeLanguage("plain");
 		try { Assert.Contains("text: Score 5: url | subject: #tag", Play.Output(share.ClickButton)); }
-		finally { LocalizationManager.GetInstance().ChangeLanguage("english"); }
+		finally
+		{
+			File.Delete(plain);
+			LocalizationManager.GetInstance().ChangeLanguage("english");
+		}
 	}
 
 	[Fact]
