@@ -51,7 +51,7 @@ namespace UnityEngine
 		public static float time { get; internal set; }
 	}
 
-	public enum KeyCode { None = 0, Escape = 27 }
+	public enum KeyCode { Escape = 27 }
 
 	/// <summary>Mouse button 0 is the touch; edges last one frame.</summary>
 	public static class Input
@@ -184,6 +184,6 @@ namespace UnityEngine
 		internal string scene;
 		internal bool additive;
 		public bool allowSceneActivation { get; set; } = true;
-		public bool isDone { get; internal set; }
+		internal bool isDone;
 	}
 }
