@@ -1,5 +1,5 @@
 // Stand-in for the game services plugin (sign-in, leaderboards, achievements; not the plugin or
-// the services): always signed in, keeps each board's best score and the unlocked achievements.
+// the services): always signed in, prints each score sent and keeps the unlocked achievements.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -23,12 +23,10 @@ namespace GameNetworking
 	public class Leaderboard
 	{
 		public static readonly Leaderboard Instance = new Leaderboard();
-		private readonly Dictionary<string, int> best = new Dictionary<string, int>();
 
 		public void SendScore(string leaderboardId, int score)
 		{
 			Debug.Log("[leaderboard] " + leaderboardId + ": " + score);
-			if (!best.ContainsKey(leaderboardId) || score > best[leaderboardId]) best[leaderboardId] = score;
 		}
 	}
 
