@@ -128,10 +128,10 @@ namespace UnityEngine
 		public Color color = Color.white;
 	}
 
+	/// <summary>Takes its points; nothing is drawn.</summary>
 	public sealed class LineRenderer : Renderer
 	{
-		private readonly Vector3[] positions = new Vector3[2];
-		public void SetPosition(int index, Vector3 position) { positions[index] = position; }
+		public void SetPosition(int index, Vector3 position) { }
 	}
 
 	public sealed class TextMesh : Component
@@ -141,12 +141,11 @@ namespace UnityEngine
 		public Color color = Color.white;
 	}
 
-	/// <summary>Keeps the parameters it is given; there is no animation to drive.</summary>
+	/// <summary>Takes the parameters it is given; there is no animation to drive.</summary>
 	public sealed class Animator : Behaviour
 	{
-		private readonly Dictionary<string, bool> parameters = new Dictionary<string, bool>();
-		public void SetTrigger(string name) { parameters[name] = true; }
-		public void SetBool(string name, bool value) { parameters[name] = value; }
+		public void SetTrigger(string name) { }
+		public void SetBool(string name, bool value) { }
 	}
 
 	public sealed class AnimationEvent
