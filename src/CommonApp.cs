@@ -80,6 +80,8 @@ public class CommonApp : MonoBehaviour
 		if(_instance == null)
 		{
 			_instance = this;
+			// A helper placed in a scene is kept across scene loads, like one made on demand.
+			DontDestroyOnLoad(gameObject);
 		}
 		else
 		{

@@ -24,9 +24,9 @@ public class ShareButton : Button {
 		
 		string text = string.Empty;
 		
-		// The three-argument form is used only when the text has a slot for the hashtag; then the
-		// link is {2}, otherwise {1}.
-		if(!string.IsNullOrEmpty(hashtag) && shareText.Contains("{2}")){
+		// The three-argument form is used whenever the text has a slot for the hashtag, left blank
+		// with no hashtag; then the link is {2}, otherwise {1}.
+		if(shareText.Contains("{2}")){
 			text =  string.Format(shareText, DataManager.m_score, hashtag, share_url);
 		}else{
 			text =  string.Format(shareText, DataManager.m_score, share_url);

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using GameNetworking;
 using GooglePlayGames;
 using GooglePlayGames.Native;
@@ -312,6 +313,13 @@ public class JobTests
 		Play.Frames(Play.FRAME);
 		Assert.Same(first, CommonApp.Instance);
 		Assert.False(second);
+
+		// With no helper yet, one placed in a scene becomes the instance and outlives that scene.
+		typeof(CommonApp).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+		Object.Destroy(first.gameObject);
+		CommonApp placed = new GameObject("Placed").AddComponent<CommonApp>();
+		Play.Open("MainMenu");
+		Assert.Same(placed, CommonApp.Instance);
 	}
 
 	[Fact]

@@ -188,6 +188,8 @@ public class RuleTests
 		share.android_share_url = "url";
 		share.hashtag = "#tag";
 		Assert.Contains("text: I climbed 5 floors! #tag url | subject: #tag", Play.Output(share.ClickButton));
+		share.hashtag = "";
+		Assert.Contains("text: I climbed 5 floors!  url | subject: #tag", Play.Output(share.ClickButton));
 		string plain = Language("plain", "<ShareText>Score {0}: {1}</ShareText>");
 		LocalizationManager.GetInstance().ChangeLanguage("plain");
 		try { Assert.Contains("text: Score 5: url | subject: #tag", Play.Output(share.ClickButton)); }
