@@ -27,6 +27,11 @@ public class AskForReview {
 	/// </summary>
 	int hoursBetweenPrompts=20;
 	
+	/// <summary>
+	/// The instance whose handlers are subscribed, from the last call to Ask.
+	/// </summary>
+	static AskForReview listening;
+	
 	public void Ask(string appId="", string gameName=""){
 		
 		// RateTitle and RateText may contain {0}, filled with the game name.
@@ -36,8 +41,10 @@ public class AskForReview {
 		// Defaults to 1, so the prompt is allowed until the player declines or goes to the store.
 		bool reviewing = (PlayerPrefs.GetInt(lastResponseString, 1)>0);
 		
-		// Handlers are added on every call and removed only when one of the two events fires, so
-		// repeated calls stack them.
+		// Handlers are added on every call and removed when one of the two events fires; those of
+		// an earlier call are removed first, so repeated calls don't stack them.
+		if(listening != null) listening.UnsetListeners();
+		listening = this;
 		EtceteraAndroidManager.askForReviewDontAskAgainEvent += SelectedDontAskAgain;
 		EtceteraAndroidManager.askForReviewWillOpenMarketEvent += SelectedToReview;
 		

@@ -9,7 +9,7 @@ public class GUI2 : GUI
 		float sizeWidth = Screen.width * sizeHeight / Screen.height;
 		Vector2 scale = new Vector2(Screen.width / sizeWidth, Screen.height / sizeHeight);
 		Matrix4x4 svMat = Matrix4x4.identity;
-		svMat.SetTRS(Vector3.one, Quaternion.identity, new Vector3(scale.x, scale.y, 1));
+		svMat.SetTRS(Vector3.zero, Quaternion.identity, new Vector3(scale.x, scale.y, 1));
 		GUI.matrix = svMat;
 	}
 	

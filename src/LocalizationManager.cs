@@ -114,7 +114,8 @@ public class LocalizationManager : MonoBehaviour {
 	
 	private void SetLanguageFont (string newLanguage)
 	{
-		// If no entry matches, the previous font index is kept.
+		// If no entry matches, the index is left at -1.
+		currentFont = -1;
 		for (int i=0; i<font.Length; i++){
 			if(newLanguage.Equals(font[i].name.ToString().ToLowerInvariant())){
 				currentFont = i;

@@ -85,11 +85,14 @@ public class PersistentData : MonoBehaviour
 			CryptoStream cs = new CryptoStream(file, serviceProvider.CreateDecryptor(algorithm.Key, algorithm.IV), CryptoStreamMode.Read);
 			StreamReader sr = new StreamReader(cs);
 			// The file holds one line with the score as decimal text; a file that does not parse
-			// throws here.
-			bestScore = int.Parse (sr.ReadLine());
-			sr.Close();
-			cs.Close();
-			file.Close();
+			// throws here, after the streams are closed.
+			try {
+				bestScore = int.Parse (sr.ReadLine());
+			} finally {
+				sr.Close();
+				cs.Close();
+				file.Close();
+			}
 		}
 		else
 		{

@@ -61,10 +61,11 @@ public class ScreenshotMaker : MonoBehaviour{
 			m_ready=true;
 			
 			// ReadPixels reads from the active render texture, so it must point at the shared
-			// buffer first.
+			// buffer first, and back at the screen after.
 			RenderTexture.active = m_renderTexture;
 			m_image.ReadPixels(new Rect(0,0, m_imageWidth, m_imageHeight),0,0, false);
 			m_image.Apply();
+			RenderTexture.active = null;
 		}
 		
 		return m_image;
@@ -96,8 +97,8 @@ public class ScreenshotMaker : MonoBehaviour{
 		
 		SetupCameraSize(withCamera, sizeMultiplier);
 		
-		// A new render texture and image are created on every call; the caller owns the returned
-		// texture.
+		// A new render texture and image are created on every call; the render texture is destroyed
+		// after the read and the caller owns the returned texture.
 		RenderTexture rt = new RenderTexture(width, height, 24) ;
 		Texture2D image = new Texture2D (width, height, TextureFormat.RGB24, false);
 		
@@ -111,6 +112,7 @@ public class ScreenshotMaker : MonoBehaviour{
 		RenderTexture.active = null;
         
  		withCamera.targetTexture = null;
+		Destroy(rt);
 		
 		withCamera.enabled = cameraWasEnabled;
 		

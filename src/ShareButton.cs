@@ -14,7 +14,11 @@ public class ShareButton : Button {
 	public override void ClickButton ()
 	{
 		string shareText = LocalizationManager.GetInstance().GetText("ShareText");
+#if UNITY_IOS
+		share_url = ios_share_url;
+#else
 		share_url = android_share_url;
+#endif
 
 		// With no subject the hashtag is used, and it stays once set.
 		if(string.IsNullOrEmpty(subject)){

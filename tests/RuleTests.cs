@@ -122,7 +122,7 @@ public class RuleTests
 		Assert.Equal("english font", localization.GetFont().name);
 		localization.ChangeLanguage("Klingon");
 		Assert.Equal("Yes", localization.GetText("Yes"));
-		Assert.Equal("english font", localization.GetFont().name);
+		Assert.Null(localization.GetFont());
 
 		string addition = Language("english_ui", "<Yes>Sure</Yes><Play>Go</Play>");
 		try { localization.ChangeLanguage("english"); }
