@@ -13,7 +13,7 @@ public class Moveable : MonoBehaviour
     protected Rigidbody2D m_rigidbody;
 
     private Vector2 m_position;
-    protected int m_dirrection = 1;
+    protected int m_direction = 1;
 
     void Awake()
     {
@@ -56,7 +56,7 @@ public class Moveable : MonoBehaviour
 
     void Move()
     {
-        m_position.x += Time.deltaTime * m_speed * m_dirrection;
+        m_position.x += Time.deltaTime * m_speed * m_direction;
 
         if (sinusoidal)
         {
@@ -67,15 +67,15 @@ public class Moveable : MonoBehaviour
 
         // The direction check stops a repeat flip while the object is still past the edge after
         // turning.
-        if (m_position.x > 2 && m_dirrection > 0)
+        if (m_position.x > 2 && m_direction > 0)
         {
-            m_dirrection = -1;
+            m_direction = -1;
 			Turn();
         }			
 
-        if (m_position.x < -2 && m_dirrection < 0)
+        if (m_position.x < -2 && m_direction < 0)
         {
-            m_dirrection = 1;			
+            m_direction = 1;			
 			Turn();
         }			
 

@@ -27,7 +27,7 @@ public class PlayerControl : MonoBehaviour {
 	/// Only -1 or 1; it multiplies the silk offset and guards each wall so a bounce flips velocity
 	/// once.
 	/// </summary>
-	int m_dirrection = -1;
+	int m_direction = -1;
 	bool m_onGround = true;
 	const float LONG_JUMP = 6.5f, SHORT_JUMP = 2.5f, SPEED = 2.5f, GRAVITY=18;
 
@@ -41,7 +41,7 @@ public class PlayerControl : MonoBehaviour {
 	void Awake () {
 		m_transform = transform;
 		m_rigidbody = m_transform.rigidbody2D;
-		// Starts moving left at SPEED, matching the initial m_dirrection of -1.
+		// Starts moving left at SPEED, matching the initial m_direction of -1.
 		m_velocity = new Vector2(-1 * SPEED, 0);
 		m_position = m_transform.position;
 		m_scale = m_transform.localScale;
@@ -202,14 +202,14 @@ public class PlayerControl : MonoBehaviour {
 	void HorizontalMovementConstraint () {
 		// The direction test stops the flip from repeating while the spider is still past the
 		// wall.
-		if (m_position.x > 2 && m_dirrection > 0) {
+		if (m_position.x > 2 && m_direction > 0) {
 			m_velocity.x *= -1;
-			m_dirrection = -1;
+			m_direction = -1;
 			m_transform.localScale = new Vector2 (m_scale.x, m_transform.localScale.y);
 		}
-		if (m_position.x < -2 && m_dirrection < 0) {
+		if (m_position.x < -2 && m_direction < 0) {
 			m_velocity.x *= -1;
-			m_dirrection = 1;
+			m_direction = 1;
 			m_transform.localScale = new Vector2 (-m_scale.x, m_transform.localScale.y);
 		}
 	}
@@ -250,7 +250,7 @@ public class PlayerControl : MonoBehaviour {
 		}
 		silk.enabled = true;
 		// Anchor lies 0.7 ahead; past a wall it is mirrored back, e.g. x = 2.4 becomes 1.6.
-		m_silkX = m_rigidbody.position.x + m_dirrection * 0.7f;
+		m_silkX = m_rigidbody.position.x + m_direction * 0.7f;
 		if (m_silkX > 2) {
 			m_silkX = 2 - (m_silkX - 2);
 		}
@@ -297,15 +297,15 @@ public class PlayerControl : MonoBehaviour {
 		m_velocity.y = SPEED;
 		// Bounces away from the enemy: velocity x is flipped only if it was heading toward it.
 		if (obstaclePosition.x > (m_rigidbody.position.x)) {
-			if (m_dirrection == 1) {
+			if (m_direction == 1) {
 				m_velocity.x *= -1;
 			}
-			m_dirrection = -1;
+			m_direction = -1;
 		}else {
-			if (m_dirrection == -1) {
+			if (m_direction == -1) {
 				m_velocity.x *= -1;
 			}
-			m_dirrection = 1;
+			m_direction = 1;
 		}
 		GameObject floor = GameObject.FindGameObjectWithTag("Floor");
 		// Drops the landing surface 6 below the floor so the body falls out of view.

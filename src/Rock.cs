@@ -12,7 +12,7 @@ public class Rock : Moveable
 
     void Rotate () 
     {
-		m_rigidbody.MoveRotation(m_rigidbody.rotation - m_speed * Time.deltaTime * 200f * m_dirrection);
+		m_rigidbody.MoveRotation(m_rigidbody.rotation - m_speed * Time.deltaTime * 200f * m_direction);
     }
 
 	protected override void SetupAudio ()
