@@ -82,7 +82,7 @@ public class ScreenshotMaker : MonoBehaviour{
 	public Texture2D Capture(int width, int height=0, float sizeMultiplier=1, Camera withCamera=null)
 	{
 		// A height of 0 keeps the screen aspect, e.g. width 512 on a 1920x1080 screen gives 288.
-		if(height==0) height = Mathf.RoundToInt((float)Screen.height*((float)width/Screen.width));
+		if(height==0) height = Mathf.RoundToInt(Screen.height*((float)width/Screen.width));
 		
 		if(cam==null) cam = gameObject.camera;
 		
@@ -92,7 +92,7 @@ public class ScreenshotMaker : MonoBehaviour{
 		// A disabled camera is enabled for the render and restored afterwards.
 		withCamera.enabled = true;
         
-        float position =withCamera.orthographicSize;
+        float orthographicSize =withCamera.orthographicSize;
 		float fov =withCamera.fieldOfView;
 		
 		SetupCameraSize(withCamera, sizeMultiplier);
@@ -119,7 +119,7 @@ public class ScreenshotMaker : MonoBehaviour{
 		//change back
 		if (sizeMultiplier != 1)
 		{
-			withCamera.orthographicSize =position;
+			withCamera.orthographicSize =orthographicSize;
 			withCamera.fieldOfView =fov;	
 		}
 		return image;
@@ -136,22 +136,22 @@ public class ScreenshotMaker : MonoBehaviour{
             {
                 m_imageWidth = imageWidth;
                 // Height follows screen aspect; e.g. 512 wide on 1280x720 gives 288.
-                m_imageHeight = Mathf.RoundToInt((float)Screen.height * ((float)m_imageWidth / Screen.width));
+                m_imageHeight = Mathf.RoundToInt(Screen.height * ((float)m_imageWidth / Screen.width));
                 m_renderTexture = new RenderTexture(m_imageWidth, m_imageHeight, 24) ;
                 m_image =  new Texture2D (m_imageWidth, m_imageHeight, TextureFormat.RGB24, false);
             }
 	}
 	
 	/// <summary>
-	/// A percent of 1 leaves the camera untouched; otherwise orthographic size or field of view is
-	/// scaled.
+	/// A multiplier of 1 leaves the camera untouched; otherwise orthographic size or field of view
+	/// is scaled.
 	/// </summary>
-	private void SetupCameraSize (Camera cam, float percent){
-		if(percent != 1){
+	private void SetupCameraSize (Camera cam, float sizeMultiplier){
+		if(sizeMultiplier != 1){
 			if(cam.isOrthoGraphic){
-				cam.orthographicSize *= percent;
+				cam.orthographicSize *= sizeMultiplier;
 			}else{
-				cam.fieldOfView *= percent;
+				cam.fieldOfView *= sizeMultiplier;
 			}
 		}
 	}
