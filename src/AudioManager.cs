@@ -233,7 +233,6 @@ public class AudioManager : MonoBehaviour
 		int i = (int)clip;
 		sourcesGame[i].Stop();
 		sourcesGame[i].enabled = false;
-		return; 
 	}
 		
 	public void PlayLoopStoppingOld(AudioClips.Clip clip)

@@ -67,15 +67,13 @@ public class LocalizationManager : MonoBehaviour {
 
 	public string GetText(string key)
 	{
+		string result;
+		if(m_localization.TryGetValue(key, out result))
 		{
-			string result;
-			if(m_localization.TryGetValue(key, out result))
-			{
-				return result;
-			}
-			Debug.Log("Localized key not found: "+key+" for language "+currentLanguage);
-			return KeyNotFoundString;
+			return result;
 		}
+		Debug.Log("Localized key not found: "+key+" for language "+currentLanguage);
+		return KeyNotFoundString;
 	}
 
 	public Font GetFont()
@@ -143,29 +141,27 @@ public class LocalizationManager : MonoBehaviour {
 		{
 			return;
 		}
+		TinyXmlReader reader = new TinyXmlReader(text.text);
+		if(reader == null)
 		{
-			TinyXmlReader reader = new TinyXmlReader(text.text);
-			if(reader == null)
+			return;
+		}
+		if(reader.Read())
+		{
+			if(reader.tagName == "Localization")
 			{
-				return;
-			}
-			if(reader.Read())
-			{
-				if(reader.tagName == "Localization")
+				
+				while (reader.Read("Localization"))
 				{
-					
-					while (reader.Read("Localization"))
+					if(reader.isOpeningTag == false)
 					{
-						if(reader.isOpeningTag == false)
-						{
-							continue;
-						}
-						// The first value for a key wins, so main-file entries are not overwritten
-						// by the "_ui" file.
-						if(m_localization.ContainsKey(reader.tagName)==false)
-						{
-							m_localization.Add(reader.tagName, reader.content);
-						}
+						continue;
+					}
+					// The first value for a key wins, so main-file entries are not overwritten
+					// by the "_ui" file.
+					if(m_localization.ContainsKey(reader.tagName)==false)
+					{
+						m_localization.Add(reader.tagName, reader.content);
 					}
 				}
 			}
