@@ -181,13 +181,13 @@ public class GameManager : MonoBehaviour
     private void CacheAskForReview()
     {
         // Cache Review State
-        int tempPromptCount = PlayerPrefs.GetInt("askForReview_lastResponse", 1);
+        int cachedResponse = PlayerPrefs.GetInt("askForReview_lastResponse", 1);
         PlayerPrefs.SetInt("askForReview_lastResponse", 0);
 
         var ask = new AskForReview();      
         ask.Ask("0", String.Empty);
 
         // Return to Review State
-        PlayerPrefs.SetInt("askForReview_lastResponse", tempPromptCount > 0 ? 1 : 0);
+        PlayerPrefs.SetInt("askForReview_lastResponse", cachedResponse > 0 ? 1 : 0);
     }  
 }
